@@ -875,3 +875,33 @@ public class zigiAnomatorHamdler : MonoBehaviour
 
     }
 }
+
+public class bossController : MonoBehaviour
+{
+    public GameObject fireballPreFab;
+    public float timeUntilShooting = 2;
+    public float shootTimeMin = 1;
+    public float shootTimeMax = 3;
+    public float sinkSpeed = 2;
+    private bool dead;
+
+    void Update()
+    {
+        if (dead)
+        {
+            transform.Translate(0, -sinkSpeed * Time.deltaTime, 0);
+            return;
+        }
+        timeUntilShooting -= Time.deltaTime;
+        if (timeUntilShooting < 0)
+        {
+            Instantiate(fireballPreFab, transform.position, transform.rotation);
+            timeUntilShooting = Random.Range(shootTimeMin, shootTimeMax);
+        }
+    }
+
+    public void kill()
+    {
+        dead = true;
+    }
+}
