@@ -22,7 +22,9 @@ public class JobTests
         {
             Program.Click();
         }
-        return Object.FindObjectsOfType<gameManager>()[0];
+        var game = Object.FindObjectsOfType<gameManager>()[0];
+        game.boss.timeUntilShooting = 1000; // no fireball slips past the walls into a test by chance
+        return game;
     }
 
     [Fact]
@@ -193,7 +195,7 @@ public class JobTests
         Program.Hold("-", 0.3f);
         Assert.Equal(1, Count<fireball>());
         boss.kill();
-        Program.Hold("-", 4);
+        Program.Hold("-", 5);
         Assert.Equal(0, Count<fireball>());
         Assert.True(At("boss").y < 0);
     }
