@@ -420,6 +420,7 @@ public class gameManager : MonoBehaviour
     }
     private void dialog1()
     {
+        phase = -2; //no case: waits for the story to set the next phase
         StartCoroutine("playStory1");
     }
     private void midgame()
@@ -431,6 +432,7 @@ public class gameManager : MonoBehaviour
     }
     private void dialog2()
     {
+        phase = -2;
         StartCoroutine("playStory2");
     }
     private void next()
@@ -438,6 +440,7 @@ public class gameManager : MonoBehaviour
         level++;
         if (level >= 5)
         {
+            phase = -2;
             StartCoroutine("finish");
         }
         else

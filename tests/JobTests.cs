@@ -80,7 +80,7 @@ public class JobTests
         Program.Hold("up", 0.4f);
         Assert.False(Shows("dialog1"));
         Place("player", 9.2f, 1, 0);
-        Program.Hold("-", 10.5f);
+        Program.Hold("-", 0.5f);
         Assert.True(Shows("dialog2") && game.audioMan.sources[2].isPlaying);
         Program.Hold("-", 5.5f);
         Assert.True(At("boss").y < 0.5f);
@@ -93,10 +93,10 @@ public class JobTests
     [Fact]
     public void AfterTheLastBossTheEndShowsAndTheGameQuits()
     {
-        Start(4);
+        var game = Start(4);
         Place("player", 9.2f, 1, 0);
-        Program.Hold("-", 53);
-        Assert.True(Shows("theEnd") && Application.isPlaying);
+        Program.Hold("-", 35);
+        Assert.True(Shows("theEnd") && Application.isPlaying && game.level == 5);
         Assert.Equal(0, PlayerPrefs.GetInt("level"));
         Program.Hold("-", 15);
         Assert.False(Application.isPlaying);
