@@ -725,8 +725,8 @@ public class princessController : MonoBehaviour
                 }
                 else
                 {
-                    Vector3 palyersPos = player.transform.position + new Vector3(aheadOfPlayerX, 0, 0);
-                    if (Vector3.Distance(myPos, palyersPos) < distanceFromPlayer)
+                    Vector3 playersPos = player.transform.position + new Vector3(aheadOfPlayerX, 0, 0);
+                    if (Vector3.Distance(myPos, playersPos) < distanceFromPlayer)
                     {
                         float rnd = Random.Range(0, 4f);
                         if (rnd < 1)
@@ -747,9 +747,9 @@ public class princessController : MonoBehaviour
                         }
 
                     }
-                    else if (Mathf.Abs(myPos.x - palyersPos.x) > Mathf.Abs(myPos.z - palyersPos.z))
+                    else if (Mathf.Abs(myPos.x - playersPos.x) > Mathf.Abs(myPos.z - playersPos.z))
                     {
-                        if (myPos.x > palyersPos.x)
+                        if (myPos.x > playersPos.x)
                         {
                             movement += new Vector3(-speed * 2, 0, 0);
                         }
@@ -760,7 +760,7 @@ public class princessController : MonoBehaviour
                     }
                     else
                     {
-                        if (myPos.z > palyersPos.z)
+                        if (myPos.z > playersPos.z)
                         {
                             movement += new Vector3(0, 0, -speed * 2);
                         }
