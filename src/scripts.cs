@@ -487,7 +487,7 @@ public class gameManager : MonoBehaviour
     {
         for (int i = 0; i < numOfPrincesses; i++)
         {
-            GameObject w2 = (GameObject)Instantiate(wife);
+            Instantiate(wife);
         }
     }
     private void endGame()
@@ -795,7 +795,7 @@ public class princessController : MonoBehaviour
                 firstTime = false;
                 return;
             }
-            heart = Instantiate(heartPreFab, transform.position + new Vector3(0, 1, 0), transform.rotation) as GameObject;
+            heart = Instantiate(heartPreFab, transform.position + new Vector3(0, 1, 0), transform.rotation);
             Invoke("DestroyHeart", 10);
             heart.transform.parent = transform;
         }
@@ -841,7 +841,7 @@ public class trap : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        GameObject fireWall = Instantiate(obstacle, obstacle.transform.position, obstacle.transform.rotation) as GameObject;
+        GameObject fireWall = Instantiate(obstacle, obstacle.transform.position, obstacle.transform.rotation);
         fireWall.SetActive(true);
         if (other.gameObject.tag == "Princess" || other.gameObject.tag == "Player")
         {
