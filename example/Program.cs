@@ -1,4 +1,4 @@
-// The start: the host's part, which Unity's player and scene file do for these scripts. It builds the level scene
+// The host's part, which Unity's player and scene file do for these scripts. It builds the level scene
 // in code with every script in play and its fields wired, and plays it from typed commands.
 using System;
 using System.Linq;
@@ -61,7 +61,7 @@ public static class Program
         var audio = new GameObject("audio");
         var music = audio.AddComponent<audioManager>();
         music.sources = new AudioSource[4];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < music.sources.Length; i++)
         {
             music.sources[i] = audio.AddComponent<AudioSource>();
             music.sources[i].clip = new AudioClip { length = i == 0 ? 4 : 60 };
@@ -128,7 +128,7 @@ public static class Program
             line += go.GetComponent<Animator>() is Animator anim ? " anim " + string.Join(",", new[] { "up", "down", "left", "right", "stand", "shoot", "next" }.Where(anim.GetBool)) : "";
             line += go.GetComponent<Renderer>() is Renderer r ? " material " + r.sharedMaterial.name : "";
             line += go.GetComponent<Camera>() is Camera cam ? $" size {cam.orthographicSize:F2}" : "";
-            line += go.GetComponent<audioManager>() is audioManager music ? " playing " + string.Join(",", Enumerable.Range(0, 4).Where(i => music.sources[i].isPlaying)) : "";
+            line += go.GetComponent<audioManager>() is audioManager music ? " playing " + string.Join(",", Enumerable.Range(0, music.sources.Length).Where(i => music.sources[i].isPlaying)) : "";
             line += go.GetComponent<gameManager>() is gameManager manager ? $" level {manager.level} phase {manager.phase}" : "";
             Console.WriteLine(line);
         }
