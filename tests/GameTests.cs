@@ -1,11 +1,11 @@
-// One test a job of shared/jobs.md, through the level scene as example/ builds it.
+// One test for each thing the game does, through the level scene as example/ builds it.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
     static GameObject Find(string name) => GameObject.Find(name);
     static Vector3 At(string name) => Find(name).transform.position;
